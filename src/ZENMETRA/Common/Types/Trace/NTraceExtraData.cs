@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using ZENMETRA.Common.Utils.Formating.Json;
 
 namespace ZENMETRA.Common.Types.Trace
 {

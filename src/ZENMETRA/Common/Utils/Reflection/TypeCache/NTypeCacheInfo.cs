@@ -52,7 +52,7 @@ namespace ZENMETRA.Common.Utils.Reflection.TypeCache
                     // An unresolved argument type stops construction with a translated message
                     // naming that entry.
                     if (typeResolved.NotAssigned())
-                        throw new Exception(Resource.Translator.Translate(ResourceEnum.TypeInfoNotFound, true, typeStr).Value);
+                        throw new Exception(Translator.Translate(ResourceEnum.TypeInfoNotFound, true, typeStr).Value);
 
                     paramTypes.Add(typeResolved);
                 }
