@@ -34,8 +34,10 @@ namespace ZENMETRA.Common.Localization.ResourcePool
             nativeResourceCache = _nativeResourceCache;
 
             // Assemblies cannot be passed across a remote call, so they are keyed by full name
-            // here and loaded again by name in SetCurrentCaches.
-            assemblyList = _initializedAssemblyList.ToDictionary(key => key.Key.FullName, key=> key.Value);
+            // here and loaded again by name in SetCurrentCaches. Only those that hold resources
+            // go: the others (generated serializer assemblies among them) may share a name or
+            // not load by name, and the other side scans them again at no cost.
+            assemblyList = _initializedAssemblyList.Where(key => key.Value != null).ToDictionary(key => key.Key.FullName, key=> key.Value);
         }
 
         public static void SetCurrentCaches(INLanguageResourcePoolProvider resourceProvider, Dictionary<string, Dictionary<LanguageTypeEnum, NLanguageResourcePoolLangItem>> nativeResourceCache, Dictionary<string, List<LanguageTypeEnum>> assemblyList)

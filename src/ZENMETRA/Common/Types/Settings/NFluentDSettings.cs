@@ -93,16 +93,12 @@ namespace ZENMETRA.Common.Types.Settings {
         public TimeSpan SendTimeout { get; set; }
 
 
-        /// <summary>
-        /// The description key is MaximumSendQueueDesc, not the property name plus "Desc", so it
-        /// has to be named here explicitly.
-        /// </summary>
         [DataMember]
         [NSetting(NSettingType.Default, Category = "Genel", Description = "Maksimum Gönderim Kuyruk Boyutu",
             SerializeName = "ntrace.FluentDSettings.MaxSendQueue", DisplayName = "MaxSendQueue", DefaultValue = "500")]
         [NSettingsCategoryResource("General")]
         [NSettingsDisplayNameResource("MaxSendQueue")]
-        [NSettingsDescriptionResource("MaximumSendQueueDesc")]
+        [NSettingsDescriptionResource("MaxSendQueueDesc")]
         public int MaxSendQueue { get; set; }
 
         [DataMember]

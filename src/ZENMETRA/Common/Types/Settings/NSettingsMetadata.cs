@@ -65,6 +65,15 @@ namespace ZENMETRA.Common.Types.Settings
         }
 
         /// <summary>
+        /// Metadata of a group of settings inside a settings class; unlike GetSettingMetadata it
+        /// also takes groups that do not derive from NSettingsBase, such as NTraceSettings.
+        /// </summary>
+        internal static NSettingsMetadata GetGroupMetadata(Type groupType)
+        {
+            return _metadataCache.GetOrAdd(groupType, loadMetadata);
+        }
+
+        /// <summary>
         /// Metadata okuma işlemi gerçekleştirilir
         /// </summary>
         /// <param name="settingType"></param>

@@ -22,37 +22,40 @@ namespace ZENMETRA.Common.Utils.Settings
         }
 
         /// <summary>
-        /// Properties of nested settings types are flattened into the same list under their own
+        /// Properties of nested groups of settings are flattened into the same list under their own
         /// names, so names must not clash across groups. A null group adds nothing.
         /// </summary>
         protected List<KeyValuePair<string, object>> GetValues(NSettingsBase settingsObj)
         {
             var vars = new List<KeyValuePair<string, object>>();
+            AddValues(settingsObj, _metadata, vars);
+            return vars;
+        }
 
-            foreach (var prop in _metadata.Properties.Values)
+        private void AddValues(object settingsObj, NSettingsMetadata metadata, List<KeyValuePair<string, object>> vars)
+        {
+            foreach (var prop in metadata.Properties.Values)
             {
-                if (prop.PropertyInfo.PropertyType.IsSubclassOf(typeof(NSettingsBase)))
+                if (IsGroup(prop.PropertyInfo.PropertyType))
                 {
-                    var innerVars = new List<KeyValuePair<string, object>>();
-                    var t = NSettingsMetadata.GetSettingMetadata(prop.PropertyInfo.PropertyType);
-                    var o = GetValue(settingsObj, prop.PropertyInfo) as NSettingsBase;
+                    var o = prop.PropertyInfo.GetValue(settingsObj, null);
                     if (o != null)
-                    {
-                        foreach (var mtprt in t.Properties.Values)
-                        {
-                            innerVars.Add(new KeyValuePair<string, object>(mtprt.SerializeName, GetValue(o, mtprt.PropertyInfo)));
-                        }
-
-                        vars.AddRange(innerVars);
-                    }
+                        AddValues(o, NSettingsMetadata.GetGroupMetadata(prop.PropertyInfo.PropertyType), vars);
                 }
                 else
                 {
                     vars.Add(new KeyValuePair<string, object>(prop.SerializeName, GetValue(settingsObj, prop.PropertyInfo)));
                 }
             }
+        }
 
-            return vars;
+        /// <summary>
+        /// A group is an NSettingsBase type, or a class such as NTraceSettings whose properties
+        /// carry NSettingAttribute.
+        /// </summary>
+        private static bool IsGroup(Type type)
+        {
+            return type.IsClass && type != typeof(string) && type.GetProperties().Any(p => p.IsDefined(typeof(NSettingAttribute), true));
         }
 
         protected List<KeyValuePair<string, object>> GetAttributes(NSettingsBase settingsObj)
@@ -96,46 +99,39 @@ namespace ZENMETRA.Common.Utils.Settings
 
         protected void SetValues(NSettingsBase settings, List<KeyValuePair<string, object>> values)
         {
-            // A key that is not a top-level property is looked for in each group type; every group
-            // that has it gets the value.
-            var groupProps = _metadata.Properties.Where(t => t.Value.PropertyInfo.PropertyType.IsSubclassOf(typeof(NSettingsBase)));
             foreach (var value in values)
-            {
-                NSettingPropertyMetadata prop = null;
-                _metadata.Properties.TryGetValue(value.Key, out prop);
-                if (prop.Assigned())
-                {
-                    SetValue(settings, prop.PropertyInfo, value.Value);
-                }
-                else if (groupProps.Any())
-                {
-                    var groups = groupProps.Select(t => t.Value);
-                    foreach (var group in groups)
-                    {
-                        NSettingsMetadata.GetSettingMetadata(group.PropertyInfo.PropertyType).Properties.TryGetValue(value.Key, out prop);
-                        if (prop.Assigned())
-                        {
-                            var o = GetValue(settings, group.PropertyInfo) as NSettingsBase;
-                            // A missing group object is created first, so a loaded group is never
-                            // left null.
-                            if (o == null)
-                            {
-                                o = Activator.CreateInstance(group.PropertyInfo.PropertyType) as NSettingsBase;
-                                SetValue(o, prop.PropertyInfo, value.Value);
-                                SetValue(settings, group.PropertyInfo, o);
-                            }
-                            else
-                            {
-                                SetValue(o, prop.PropertyInfo, value.Value);
-                                SetValue(settings, group.PropertyInfo, o);
-                            }
-                        }
-                    }
-                }
-            }
+                SetKeyValue(settings, _metadata, value.Key, value.Value);
         }
 
-        private object GetValue(NSettingsBase setting, System.Reflection.PropertyInfo pInfo)
+        /// <summary>
+        /// A key that is not a property of this level is looked for in each group below it; every
+        /// group that has it gets the value. A missing group object is created first, so a loaded
+        /// group is never left null.
+        /// </summary>
+        private bool SetKeyValue(object settings, NSettingsMetadata metadata, string key, object value)
+        {
+            NSettingPropertyMetadata prop = null;
+            metadata.Properties.TryGetValue(key, out prop);
+            if (prop.Assigned() && !IsGroup(prop.PropertyInfo.PropertyType))
+            {
+                SetValue(settings, prop.PropertyInfo, value);
+                return true;
+            }
+
+            var found = false;
+            foreach (var group in metadata.Properties.Values.Where(t => IsGroup(t.PropertyInfo.PropertyType)))
+            {
+                var o = group.PropertyInfo.GetValue(settings, null) ?? Activator.CreateInstance(group.PropertyInfo.PropertyType);
+                if (SetKeyValue(o, NSettingsMetadata.GetGroupMetadata(group.PropertyInfo.PropertyType), key, value))
+                {
+                    group.PropertyInfo.SetValue(settings, o, null);
+                    found = true;
+                }
+            }
+            return found;
+        }
+
+        private object GetValue(object setting, System.Reflection.PropertyInfo pInfo)
         {
             var type = pInfo.PropertyType;
 
@@ -161,7 +157,7 @@ namespace ZENMETRA.Common.Utils.Settings
             return value;
         }
 
-        private void SetValue(NSettingsBase setting, System.Reflection.PropertyInfo pInfo, object value)
+        private void SetValue(object setting, System.Reflection.PropertyInfo pInfo, object value)
         {
             var type = GetPropertyType(pInfo.PropertyType);
 
@@ -180,6 +176,10 @@ namespace ZENMETRA.Common.Utils.Settings
                 };
 
                 value = Convert.ToDateTime(value, format);
+            }
+            else if (type == typeof(TimeSpan))
+            {
+                value = TimeSpan.Parse(value.ToString());
             }
             else if (type.IsEnum)
             {
