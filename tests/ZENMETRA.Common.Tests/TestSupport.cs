@@ -18,7 +18,7 @@ namespace ZENMETRA.Common.Tests
     {
         public string AppType = "TestApp";
         public decimal Version = 1.5m;
-        public Guid? TenantId;
+        public Guid? TenantId = new Guid("6f1c2a9e-3b7d-4c55-9a0e-1d2f3a4b5c6d");
         public string ConnectionString = "";
 
         public NLanguageResourceAssemblyInfo[] GetExtensionResources() => null;

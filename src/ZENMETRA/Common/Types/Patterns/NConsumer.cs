@@ -115,10 +115,14 @@ namespace ZENMETRA.Common.Types.Patterns
                     }
                     catch (Exception err)
                     {
-                        // A thread abort from a cancellation marks the item cancelled; any other
-                        // error is only traced, so its task never completes.
+                        // A thread abort from a cancellation marks the item cancelled, and the
+                        // abort is reset so the worker goes on with the queue; any other error is
+                        // only traced, so its task never completes.
                         if (err.ActualExceptionIs<ThreadAbortException>())
+                        {
                             consumeItem.CompletionSource.SetCanceled();
+                            Thread.ResetAbort();
+                        }
                         else
                             NTrace.Instance().Error(err, false);
                     }
