@@ -102,7 +102,7 @@ namespace ZENMETRA.Common.Tests
             Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + folder);
             try
             {
-                var settings = TraceHelper.Settings(NTraceLevel.Info);
+                var settings = TraceHelper.Settings(NTraceLevel.Verbose);
                 settings.EnableConsoleLog = false;
                 settings.EnableEventLog = true;
                 settings.EventLogApplicationName = "ZenTests";
@@ -111,8 +111,10 @@ namespace ZENMETRA.Common.Tests
                 TraceHelper.CaptureConsole(settings, () =>
                 {
                     NTrace.Instance().Error("failed", new InvalidOperationException("broken part"));
+                    NTrace.Instance().Fatal("down");
                     NTrace.Instance().Warn("careful");
                     NTrace.Instance().Info("note");
+                    NTrace.Instance().Verbose("detail");
                 });
             }
             finally
@@ -123,12 +125,12 @@ namespace ZENMETRA.Common.Tests
             var entries = Directory.GetFiles(Path.Combine(folder, "ZenTests"), "*.log")
                 .OrderBy(f => int.Parse(Path.GetFileNameWithoutExtension(f)))
                 .Select(File.ReadAllText).ToArray();
-            Assert.Equal(3, entries.Length);
+            Assert.Equal(5, entries.Length);
             Assert.Contains("broken part", entries[0]);
             Assert.Contains("StackTrace", entries[0]);
-            Assert.Contains("EntryType: " + (int)EventLogEntryType.Error, entries[0]);
-            Assert.Contains("EntryType: " + (int)EventLogEntryType.Warning, entries[1]);
-            Assert.Contains("EntryType: " + (int)EventLogEntryType.Information, entries[2]);
+            var types = new[] { EventLogEntryType.Error, EventLogEntryType.Error, EventLogEntryType.Warning, EventLogEntryType.Information, EventLogEntryType.Information };
+            for (var i = 0; i < types.Length; i++)
+                Assert.Contains("EntryType: " + (int)types[i], entries[i]);
         }
     }
 }

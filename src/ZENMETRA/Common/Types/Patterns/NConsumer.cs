@@ -154,8 +154,12 @@ namespace ZENMETRA.Common.Types.Patterns
                 }
                 catch (Exception ex)
                 {
+                    // The abort goes on at once to ConsumeQueue, which marks the item cancelled;
+                    // Mono would raise it again only later on its own.
                     if (!ex.ActualExceptionIs<ThreadAbortException>())
                         NTrace.Instance().Error(ex, false);
+                    else
+                        throw;
                 }
                 finally
                 {
