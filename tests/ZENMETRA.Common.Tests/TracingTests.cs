@@ -96,6 +96,28 @@ namespace ZENMETRA.Common.Tests
         }
 
         [Fact]
+        public void ConfigureAgainWithinASecondKeepsTheEarlierMessages()
+        {
+            var root = TraceHelper.NewFolder();
+            NTrace.RootPath = root;
+            var settings = TraceHelper.Settings(NTraceLevel.Info);
+            settings.EnableConsoleLog = false;
+            settings.EnableFileLog = true;
+            settings.FileLogPath = "app.log";
+
+            TraceHelper.CaptureConsole(settings, () =>
+            {
+                NTrace.Instance().Info("first configuration wrote this longer line");
+                NTrace.Instance().Configure();
+                NTrace.Instance().Info("2nd");
+            });
+
+            var text = File.ReadAllText(Directory.GetFiles(root).Single());
+            Assert.Contains("Info: first configuration wrote this longer line", text);
+            Assert.Contains("Info: 2nd", text);
+        }
+
+        [Fact]
         public void EventLogEntryPerMessageWithTypeAndExceptionDetails()
         {
             var folder = TraceHelper.NewFolder();

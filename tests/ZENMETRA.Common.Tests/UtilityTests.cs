@@ -156,6 +156,16 @@ namespace ZENMETRA.Common.Tests
             Assert.Same(provider, NProcess.Instance().Provider);
             provider.SetProcessId("app-1");
             Assert.Equal("app-1", provider.GetProcessId());
+            string seenOnOtherThread = "unset";
+            var other = new System.Threading.Thread(() =>
+            {
+                seenOnOtherThread = NProcess.Instance().Provider.GetProcessId();
+                NProcess.Instance().Provider.SetProcessId("worker-app");
+            });
+            other.Start();
+            other.Join();
+            Assert.Null(seenOnOtherThread);
+            Assert.Equal("app-1", provider.GetProcessId());
             provider.ClearProcessId();
             Assert.Null(provider.GetProcessId());
         }

@@ -7,12 +7,8 @@ namespace ZENMETRA.Common.Types.Utils.Process
     /// </summary>
     public class DefaultProcessProvider : INProcessProvider
     {        
-        /// <summary>
-        /// ThreadStatic has no effect on an instance field, so this value is shared by all threads
-        /// using this provider.
-        /// </summary>
         [ThreadStatic]
-        private string _processId;
+        private static string _processId;
 
         public void SetProcessId(string applicationId)
         {

@@ -12,11 +12,11 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
         private const string FileExt = ".log";
 
         /// <summary>
-        /// OpenOrCreate does not truncate, so writing starts at offset 0 and may overwrite an
-        /// existing file with the same name.
+        /// Append writes after what an existing file with the same name holds, so nothing in it
+        /// is overwritten.
         /// </summary>
         public NTraceFileWriter(string filename, int maxFileSize)
-            : base(new FileStream(filename, FileMode.OpenOrCreate))
+            : base(new FileStream(filename, FileMode.Append))
         {
             fFileName = filename;
             fMaxFileSize = maxFileSize;
