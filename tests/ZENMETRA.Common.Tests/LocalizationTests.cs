@@ -32,6 +32,11 @@ namespace ZENMETRA.Common.Tests
         [NProjectErrorCode(1)] Second
     }
 
+    public enum ZeroCode
+    {
+        [NProjectErrorCode(0)] Zero
+    }
+
     public class LocalizationTests
     {
         private class EnglishContext : ILanguageContext
@@ -122,10 +127,12 @@ namespace ZENMETRA.Common.Tests
         [Fact]
         public void EnumWithDuplicateCodesIsRejected()
         {
-            var error = Record.Exception(() => typeof(DuplicateCodes).GetCustomAttributes(false));
+            var error = Record.Exception(() => DuplicateCodes.Second.GetErrorCode());
 
-            var message = error.InnerException?.Message ?? error.Message;
-            Assert.Contains("DuplicateCodes: 0001", message);
+            Assert.Equal(typeof(Exception), error.GetType());
+            Assert.Contains("DuplicateCodes: 0001[Hata kodu: Common-0003]", error.Message);
+            Assert.IsType<ArgumentOutOfRangeException>(Record.Exception(() => ZeroCode.Zero.GetErrorCode()));
+            Assert.Equal("Common-0001", ResourceEnum.TypeInfoNotFound.GetErrorCode());
         }
 
         [Fact]

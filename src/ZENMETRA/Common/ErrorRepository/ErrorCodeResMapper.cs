@@ -15,10 +15,12 @@ namespace ZENMETRA.Common.ErrorRepository
         private static ReaderWriterLockSlim projCollectionLocker = new ReaderWriterLockSlim();
         private static Dictionary<Type, NProjectCollectionAttribute> ProjectCollectionDict = new Dictionary<Type, NProjectCollectionAttribute>();
 
-        private static ReaderWriterLockSlim projInitialsLocker = new ReaderWriterLockSlim();
+        // The attributes read under these two locks translate their errors with an error code,
+        // which comes back here on the same thread.
+        private static ReaderWriterLockSlim projInitialsLocker = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
         private static Dictionary<Type, NProjectInitialsAttribute> ProjectInitialsDict = new Dictionary<Type, NProjectInitialsAttribute>();
 
-        private static ReaderWriterLockSlim projErrorCodeLocker = new ReaderWriterLockSlim();
+        private static ReaderWriterLockSlim projErrorCodeLocker = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
         private static Dictionary<Enum, string> ProjectErrorCodeDict = new Dictionary<Enum, string>();
         #endregion Fields
 
