@@ -1,8 +1,10 @@
 // Stand-in for SQL Server, which can't be had here: the few System.Data.SqlClient types that
-// ZENMETRA.Common calls, running the given SQL unchanged on SQLite through Mono.Data.Sqlite. The
-// connection string is SQLite's (Data Source=<file>). Values come back with the types SQL
-// Server's client gives for the declared column types.
+// ZENMETRA.Common calls, running the given SQL on SQLite through Mono.Data.Sqlite. The connection
+// string is SQLite's (Data Source=<file>). Values come back with the types SQL Server's client
+// gives for the declared column types. The SQL Server forms NVARCHAR(MAX) and INT IDENTITY(1,1)
+// are taken too, so the library's schema file runs as it is.
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
 namespace System.Data
@@ -74,10 +76,19 @@ namespace System.Data.SqlClient
         private SqliteCommand Prepare()
         {
             _command?.Dispose();
-            _command = new SqliteCommand(CommandText, Connection.Inner);
+            _command = new SqliteCommand(ToSqlite(CommandText), Connection.Inner);
             foreach (var parameter in Parameters.Items)
                 _command.Parameters.AddWithValue(parameter.ParameterName, parameter.Value ?? DBNull.Value);
             return _command;
+        }
+
+        /// <summary>
+        /// SQLite has no (MAX) length, and numbers an INTEGER PRIMARY KEY itself from 1 upwards.
+        /// </summary>
+        private static string ToSqlite(string sql)
+        {
+            sql = Regex.Replace(sql, @"\(\s*MAX\s*\)", string.Empty, RegexOptions.IgnoreCase);
+            return Regex.Replace(sql, @"\bINT\s+IDENTITY\s*\(\s*1\s*,\s*1\s*\)", "INTEGER", RegexOptions.IgnoreCase);
         }
 
         public SqlDataReader ExecuteReader() => new SqlDataReader(Prepare().ExecuteReader());

@@ -102,7 +102,7 @@ namespace ZENMETRA.Common.Tests
             Assert.Equal("[?]", NLanguageResourcePoolManager.TranslateFromResourcePool(library, "NoSuchKey"));
             Assert.Equal("Name alanı gereklidir.", ResourceEnum.FieldIsRequired.Translate(true, "Name").Value);
             Assert.Contains("TraceLevel", NLanguageResourcePoolManager.GetResourcePoolKeys());
-            Assert.Equal("Host", ResourceEnum.Host.GetResourcePoolTranslations(LanguageTypeEnum.Turkish).Single().Translation);
+            Assert.Equal("Host", ResourceEnum.Host.GetResourcePoolTranslations(LanguageTypeEnum.Turkish).First().Translation);
             Assert.True(NLanguageResourcePoolManager.IsLanguageAvailable(LanguageTypeEnum.Turkish, library));
             Assert.False(NLanguageResourcePoolManager.IsLanguageAvailable(LanguageTypeEnum.English, library));
 

@@ -1,7 +1,9 @@
+extern alias SqlServerStandIn;
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Mono.Data.Sqlite;
+using SqlServerStandIn::System.Data.SqlClient;
 using Xunit;
 using ZENMETRA.Common.Localization;
 using ZENMETRA.Common.Localization.Resource;
@@ -14,42 +16,51 @@ namespace ZENMETRA.Common.Tests
         private static TestPoolProvider ProviderWithDatabase(bool createTable)
         {
             var file = Path.Combine(TraceHelper.NewFolder(), "tenant.db");
-            var provider = new TestPoolProvider { ConnectionString = "Data Source=" + file };
-            using (var connection = new SqliteConnection(provider.ConnectionString))
+            var provider = new TestPoolProvider { TenantId = Guid.NewGuid(), ConnectionString = "Data Source=" + file };
+            if (createTable)
             {
-                connection.Open();
-                if (createTable)
-                    new SqliteCommand(@"CREATE TABLE LANGRESOURCECUSTOMIZATION (ID INTEGER PRIMARY KEY, TRANSLATIONKEY NVARCHAR(256) NOT NULL,
-                        LANGTYPE TINYINT NOT NULL, APPTYPE NVARCHAR(128) NOT NULL, VERSION DECIMAL(18,2) NOT NULL,
-                        TENANTID UNIQUEIDENTIFIER NOT NULL, TRANSLATION NVARCHAR(4000) NOT NULL)", connection).ExecuteNonQuery();
+                using (var connection = new SqlConnection(provider.ConnectionString))
+                using (var command = new SqlCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LANGRESOURCECUSTOMIZATION.sql")), connection))
+                {
+                    connection.Open();
+                    command.ExecuteNonQuery();
+                }
             }
             return provider;
         }
 
         [Fact]
-        public void TenantTranslationIsAddedReadUpdatedWinsAndIsRemoved()
+        public void TenantTranslationIsAddedWinsIsUpdatedAndRemovedAndStaysWithItsTenant()
         {
-            var provider = ProviderWithDatabase(true);
-            NLanguageResourcePoolManager.Initialize(provider);
-            Assert.Equal("SmtpAddr", ResourceEnum.SmtpAddr.TranslateFromResourcePool(LanguageTypeEnum.Turkish));
+            var tenantA = ProviderWithDatabase(true);
+            NLanguageResourcePoolManager.Initialize(tenantA);
+            NLanguageResourcePoolManager.AddCustomResourcesToDb(new List<NLanguageResourcePoolItem>
+            {
+                new NLanguageResourcePoolItem { Key = "Port", LangType = LanguageTypeEnum.Turkish, Translation = "Kapı" }
+            });
+            NLanguageResourcePoolManager.ReInitialize();
+            Assert.Equal("Kapı", ResourceEnum.Port.TranslateFromResourcePool(LanguageTypeEnum.Turkish));
+
+            var stored = NLanguageResourcePoolManager.GetCustomResourcesFromDb().Single();
+            Assert.Equal(tenantA.TenantId, stored.TenantId);
+            stored.Translation = "Bağlantı noktası";
+            NLanguageResourcePoolManager.UpdateCustomResourcesOnDb(new List<NLanguageResourcePoolItem> { stored });
+            NLanguageResourcePoolManager.ReInitialize();
+            Assert.Equal("Bağlantı noktası", ResourceEnum.Port.TranslateFromResourcePool(LanguageTypeEnum.Turkish));
+            Assert.Equal(new[] { "Port" }, NLanguageResourcePoolManager.GetResourcePoolKeys(true, LanguageTypeEnum.Turkish));
+
+            NLanguageResourcePoolManager.RemoveCustomResourcesFromDb(new[] { stored.Id });
+            NLanguageResourcePoolManager.ReInitialize();
+            Assert.Empty(NLanguageResourcePoolManager.GetCustomResourcesFromDb());
+            Assert.Equal("Port", ResourceEnum.Port.TranslateFromResourcePool(LanguageTypeEnum.Turkish));
 
             NLanguageResourcePoolManager.AddCustomResourcesToDb(new List<NLanguageResourcePoolItem>
             {
-                new NLanguageResourcePoolItem { Key = "SmtpAddr", LangType = LanguageTypeEnum.Turkish, Translation = "Posta sunucusu" }
+                new NLanguageResourcePoolItem { Key = "Port", LangType = LanguageTypeEnum.Turkish, Translation = "Kapı" }
             });
-            var stored = NLanguageResourcePoolManager.GetCustomResourcesFromDb().Single();
-            Assert.Equal("Posta sunucusu", stored.Translation);
-            Assert.Equal(provider.TenantId, stored.TenantId);
-            Assert.Equal(provider.Version, stored.Version);
-
-            stored.Translation = "SMTP sunucusu";
-            NLanguageResourcePoolManager.UpdateCustomResourcesOnDb(new List<NLanguageResourcePoolItem> { stored });
-            NLanguageResourcePoolManager.ReInitialize();
-            Assert.Equal("SMTP sunucusu", ResourceEnum.SmtpAddr.TranslateFromResourcePool(LanguageTypeEnum.Turkish));
-            Assert.Equal(new[] { "SmtpAddr" }, NLanguageResourcePoolManager.GetResourcePoolKeys(true, LanguageTypeEnum.Turkish));
-
-            NLanguageResourcePoolManager.RemoveCustomResourcesFromDb(new[] { stored.Id });
-            Assert.Empty(NLanguageResourcePoolManager.GetCustomResourcesFromDb());
+            NLanguageResourcePoolManager.Initialize(new TestPoolProvider { TenantId = Guid.NewGuid(), ConnectionString = tenantA.ConnectionString });
+            Assert.Equal("Port", ResourceEnum.Port.TranslateFromResourcePool(LanguageTypeEnum.Turkish));
+            Assert.Contains("Host", NLanguageResourcePoolManager.GetResourcePoolKeys());
         }
 
         [Fact]

@@ -69,6 +69,25 @@ namespace ZENMETRA.Common.Localization.ResourcePool
         {
             CheckForInitialization();
 
+            // The current bucket's custom items are dropped before the rows are read again, so
+            // that what the database no longer holds no longer wins; no key is left without items.
+            lock (_nativeResourceCacheLock)
+            {
+                Dictionary<LanguageTypeEnum, NLanguageResourcePoolLangItem> innerCache = null;
+
+                if (_nativeResourceCache.TryGetValue(GetAppVerTenantKey(), out innerCache))
+                {
+                    foreach (var langItem in innerCache.Values)
+                    {
+                        foreach (var key in langItem.Translations.Keys.ToList())
+                        {
+                            if (langItem.Translations[key].RemoveAll(t => t.IsCustomResource) > 0 && langItem.Translations[key].Count == 0)
+                                langItem.Translations.Remove(key);
+                        }
+                    }
+                }
+            }
+
             LoadCustomResourcesFromDb();
         }
 
@@ -78,6 +97,17 @@ namespace ZENMETRA.Common.Localization.ResourcePool
         public static void Initialize(INLanguageResourcePoolProvider langResourceProvider)
         {
             _resourceProvider = langResourceProvider;
+
+            // Assemblies already loaded are skipped below, so a provider whose app, version or
+            // tenant has no bucket yet gets their resource texts in its bucket here.
+            if (!_nativeResourceCache.ContainsKey(GetAppVerTenantKey()))
+            {
+                lock (_initializedAssemblyListLock)
+                {
+                    foreach (var loadedAssembly in _initializedAssemblyList.Where(t => t.Value != null).Select(t => t.Key))
+                        LoadResourcesFromAssemblyInfo(loadedAssembly, out _);
+                }
+            }
 
             //önce native nlanguageresourceattribute'ler initialize edilmeli.
             LoadResourceAssemblies();
@@ -678,11 +708,12 @@ namespace ZENMETRA.Common.Localization.ResourcePool
 
                         if (langItem.Translations.TryGetValue(newResItem.Key, out resourceItem))
                         {
-                            // Every entry in this list has the same key and language, so this
-                            // clears the whole list and the newest item replaces any earlier
-                            // native or custom one.
-                            resourceItem.RemoveAll((t) => t.Key == newResItem.Key && t.LangType == newResItem.LangType);
-                            resourceItem.Add(newResItem);
+                            // Every entry in this list has the same key and language; the newest
+                            // item replaces only the earlier one from its own source: a custom item
+                            // another custom item, a resource text the one from the same assembly.
+                            // A custom item goes first, where GetResourcePoolKeys looks for it.
+                            resourceItem.RemoveAll((t) => t.IsCustomResource == newResItem.IsCustomResource && (t.IsCustomResource || t.SourceAssemblyFullName == newResItem.SourceAssemblyFullName));
+                            resourceItem.Insert(newResItem.IsCustomResource ? 0 : resourceItem.Count, newResItem);
                         }
                         else
                         {
