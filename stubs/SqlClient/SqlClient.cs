@@ -2,7 +2,8 @@
 // ZENMETRA.Common calls, running the given SQL on SQLite through Mono.Data.Sqlite. The connection
 // string is SQLite's (Data Source=<file>). Values come back with the types SQL Server's client
 // gives for the declared column types. The SQL Server forms NVARCHAR(MAX) and INT IDENTITY(1,1)
-// are taken too, so the library's schema file runs as it is.
+// are taken too, so the library's schema file runs as it is. As on SQL Server, a parameter whose
+// value is null counts as not supplied; DBNull.Value sends NULL.
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
@@ -78,7 +79,8 @@ namespace System.Data.SqlClient
             _command?.Dispose();
             _command = new SqliteCommand(ToSqlite(CommandText), Connection.Inner);
             foreach (var parameter in Parameters.Items)
-                _command.Parameters.AddWithValue(parameter.ParameterName, parameter.Value ?? DBNull.Value);
+                _command.Parameters.AddWithValue(parameter.ParameterName, parameter.Value ?? throw new InvalidOperationException(
+                    "The query expects the parameter '" + parameter.ParameterName + "', which was not supplied."));
             return _command;
         }
 

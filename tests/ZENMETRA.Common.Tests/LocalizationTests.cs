@@ -16,6 +16,12 @@ namespace ZENMETRA.Common.Tests
     [NLanguageResource("ZENMETRA.Common.Localization.Resource.Content", typeof(Content), Alias = "zen")]
     public enum AliasedTexts { Host, Port }
 
+    public class Texts { }
+    public class Texts_en { }
+
+    [NLanguageResource("ZENMETRA.Common.Tests.Texts", typeof(Texts), Alias = "texts")]
+    public enum HarbourTexts { Port }
+
     public enum Labels
     {
         [NDisplayName(ResourceEnum.TraceSettings)]
@@ -64,12 +70,23 @@ namespace ZENMETRA.Common.Tests
         }
 
         [Fact]
-        public void AliasIsFoundOnlyAfterATypedLookup()
+        public void AliasIsFoundOnlyAfterATypedLookupAndFollowsTheLanguage()
         {
             Assert.Equal(string.Empty, NLanguageResource.Translate("zen", "Port"));
             Assert.Equal("Host", AliasedTexts.Host.Translate());
             Assert.Equal("Port", NLanguageResource.Translate("zen", "Port"));
             Assert.Equal("[?]", NLanguageResource.Translate("zen", "NoSuchKey"));
+
+            Assert.Equal("Liman", HarbourTexts.Port.Translate());
+            try
+            {
+                NLanguageResourceManager.SetLanguageContext(new EnglishContext());
+                Assert.Equal("Harbour", NLanguageResource.Translate("texts", "Port"));
+            }
+            finally
+            {
+                NLanguageResourceManager.SetLanguageContext(null);
+            }
         }
 
         [Fact]

@@ -46,6 +46,7 @@ namespace ZENMETRA.Common.Tests
     {
         public int Max { get; set; }
         public bool On { get; set; }
+        public string Label { get; set; }
     }
 
     public class SettingsDTO : ISettingsClassTypeDTO<SettingsDTO>
@@ -189,7 +190,7 @@ namespace ZENMETRA.Common.Tests
             var current = new Limits { Max = 10, On = true };
             var changed = new Limits { Max = 20, On = true };
 
-            Assert.Equal("10#True#", current.GetValidationCode(current));
+            Assert.Equal("10#True##", current.GetValidationCode(current));
             Assert.True(current.ChangeProp(changed));
             current.Update(changed);
             Assert.Equal(20, current.Max);

@@ -61,6 +61,9 @@ namespace ZENMETRA.Common.Tests
             NLanguageResourcePoolManager.Initialize(new TestPoolProvider { TenantId = Guid.NewGuid(), ConnectionString = tenantA.ConnectionString });
             Assert.Equal("Port", ResourceEnum.Port.TranslateFromResourcePool(LanguageTypeEnum.Turkish));
             Assert.Contains("Host", NLanguageResourcePoolManager.GetResourcePoolKeys());
+
+            NLanguageResourcePoolManager.Initialize(new TestPoolProvider { TenantId = null, ConnectionString = tenantA.ConnectionString });
+            Assert.Empty(NLanguageResourcePoolManager.GetCustomResourcesFromDb());
         }
 
         [Fact]

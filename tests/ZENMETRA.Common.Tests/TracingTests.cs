@@ -53,17 +53,17 @@ namespace ZENMETRA.Common.Tests
         }
 
         [Fact]
-        public void LevelDropsMessagesAndConditionRaisesItButNotForVerbose()
+        public void LevelDropsMessagesAndConditionRaisesIt()
         {
             var output = TraceHelper.CaptureConsole(TraceHelper.Settings(NTraceLevel.Error), () =>
             {
                 NTrace.Instance().Warn("warn before");
                 NTrace.TraceCondition = new RaiseTo(NTraceLevel.Verbose);
                 NTrace.Instance().Info("info raised");
-                NTrace.Instance().Verbose("verbose stays off");
+                NTrace.Instance().Verbose("verbose raised");
             });
 
-            Assert.Equal("Info: info raised", output.Trim());
+            Assert.Equal("Info: info raised" + Environment.NewLine + "Verbose: verbose raised", output.Trim());
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace ZENMETRA.Common.Tests
             protected override int NumberOfWorkers() => 1;
 
             /// <summary>
-            /// A negative item blocks until it is aborted.
+            /// A negative item blocks until it is aborted; zero fails.
             /// </summary>
             protected override void ItemActionExecute(int data)
             {
@@ -41,6 +41,8 @@ namespace ZENMETRA.Common.Tests
                     Blocked.Set();
                     Thread.Sleep(Timeout.Infinite);
                 }
+                if (data == 0)
+                    throw new InvalidOperationException("zero");
                 Done.Enqueue(data);
             }
 
@@ -82,9 +84,10 @@ namespace ZENMETRA.Common.Tests
                 worker.AddData(-1, cancel.Token, Record(seen, "blocked"));
                 Assert.True(worker.Blocked.Wait(TimeSpan.FromSeconds(20)));
                 cancel.Cancel();
+                worker.AddData(0, null, Record(seen, "failing"));
                 worker.AddData(2, null, Record(seen, "two"));
 
-                Assert.Equal(new[] { "blocked:Canceled", "one:RanToCompletion", "two:RanToCompletion" }, Take(seen, 3));
+                Assert.Equal(new[] { "blocked:Canceled", "failing:Faulted", "one:RanToCompletion", "two:RanToCompletion" }, Take(seen, 4));
                 Assert.Equal(new[] { 1, 2 }, worker.Done);
             }
         }
@@ -129,6 +132,9 @@ namespace ZENMETRA.Common.Tests
         {
             NString name = "zen";
             Assert.True(name == new NString("zen".ToCharArray()));
+            Assert.True(name.Equals(new NString("zen")));
+            Assert.Contains(new NString("zen"), new HashSet<NString> { name });
+            Assert.Equal(new[] { "a", "b" }, new List<NString> { "b", "a" }.OrderBy(s => s).Select(s => (string)s));
             Assert.Equal("zen", (string)name);
             Assert.Equal(new[] { 'z', 'e', 'n' }, name.ToArray());
 
@@ -137,7 +143,8 @@ namespace ZENMETRA.Common.Tests
             list.CollectionModified += (item, type) => changes.Add(type + ":" + item);
             list.Add(5);
             list.Insert(0, 7);
-            list.Remove(5);
+            Assert.True(list.Remove(5));
+            Assert.False(list.Remove(9));
             list.Clear();
             Assert.Equal(new[] { "Added:5", "Inserted:7", "Removed:5", "Cleared:0" }, changes);
 

@@ -13,12 +13,12 @@ namespace ZENMETRA.Common.Localization
     public static class NLanguageResource
     {
         private static readonly ConcurrentDictionary<string, ResourceManager> ResourceManagers;
-        private static readonly ConcurrentDictionary<string, ResourceManager> ResourceManagersWithAliases;
+        private static readonly ConcurrentDictionary<string, Type> ResourceManagersWithAliases;
 
         static NLanguageResource()
         {
             ResourceManagers = new ConcurrentDictionary<string, ResourceManager>();
-            ResourceManagersWithAliases = new ConcurrentDictionary<string, ResourceManager>();
+            ResourceManagersWithAliases = new ConcurrentDictionary<string, Type>();
         }
 
         /// <summary>
@@ -96,8 +96,9 @@ namespace ZENMETRA.Common.Localization
                     if (!string.IsNullOrEmpty(rAttr.Alias))
                     {
                         // An alias is registered only after a typed lookup has created the
-                        // manager, so Translate(alias, ...) finds nothing until then.
-                        ResourceManagersWithAliases.TryAdd(rAttr.Alias, res);
+                        // manager, so Translate(alias, ...) finds nothing until then. It names the
+                        // type, so that each lookup takes the manager of the current language.
+                        ResourceManagersWithAliases.TryAdd(rAttr.Alias, type);
                     }
                     return res;
                 }
@@ -171,8 +172,10 @@ namespace ZENMETRA.Common.Localization
             {
                 return string.Empty;
             }
-            ResourceManager res = null;
-            ResourceManagersWithAliases.TryGetValue(resAlias, out res);
+            Type type = null;
+            ResourceManagersWithAliases.TryGetValue(resAlias, out type);
+            // As in InnerTranslate, a language without its own resource falls back to Turkish.
+            ResourceManager res = type == null ? null : GetResourceManager(type, NLanguageResourceManager.GetLanguageContext().GetCurrentLanguage()) ?? GetResourceManager(type);
             if (res == null)
             {
                 return string.Empty;

@@ -100,7 +100,11 @@ namespace ZENMETRA.Common.Localization.ResourcePool
 
             // Assemblies already loaded are skipped below, so a provider whose app, version or
             // tenant has no bucket yet gets their resource texts in its bucket here.
-            if (!_nativeResourceCache.ContainsKey(GetAppVerTenantKey()))
+            bool hasBucket;
+            lock (_nativeResourceCacheLock)
+                hasBucket = _nativeResourceCache.ContainsKey(GetAppVerTenantKey());
+
+            if (!hasBucket)
             {
                 lock (_initializedAssemblyListLock)
                 {
@@ -156,52 +160,56 @@ namespace ZENMETRA.Common.Localization.ResourcePool
 
             Dictionary<LanguageTypeEnum, NLanguageResourcePoolLangItem> innerCache = null;
 
-            if (_nativeResourceCache.TryGetValue(GetAppVerTenantKey(), out innerCache))
+            // Read under the lock, since other threads may be adding to the cache.
+            lock (_nativeResourceCacheLock)
             {
-                if (langType == null)
+                if (_nativeResourceCache.TryGetValue(GetAppVerTenantKey(), out innerCache))
                 {
-                    foreach (var innerCacheItem in innerCache)
+                    if (langType == null)
                     {
-                        foreach (var innerLangCacheItem in innerCacheItem.Value.Translations)
+                        foreach (var innerCacheItem in innerCache)
                         {
-                            // Every list added by PutResourceItemToNativeCache has at least one
-                            // item, so FirstOrDefault is not null here.
-                            NLanguageResourcePoolItem resourceItem = innerLangCacheItem.Value.FirstOrDefault();
-
-                            if (retrieveOnlyCustomResources)
+                            foreach (var innerLangCacheItem in innerCacheItem.Value.Translations)
                             {
-                                if (resourceItem.IsCustomResource)
+                                // Every list added by PutResourceItemToNativeCache has at least one
+                                // item, so FirstOrDefault is not null here.
+                                NLanguageResourcePoolItem resourceItem = innerLangCacheItem.Value.FirstOrDefault();
+
+                                if (retrieveOnlyCustomResources)
+                                {
+                                    if (resourceItem.IsCustomResource)
+                                    {
+                                        tempList.AddOrUpdate(resourceItem.Key, resourceItem.Key);
+                                    }
+                                }
+                                else
                                 {
                                     tempList.AddOrUpdate(resourceItem.Key, resourceItem.Key);
                                 }
-                            }
-                            else
-                            {
-                                tempList.AddOrUpdate(resourceItem.Key, resourceItem.Key);
                             }
                         }
                     }
-                }
-                else
-                {
-                    NLanguageResourcePoolLangItem langItem = null;
-
-                    if (innerCache.TryGetValue(langType.Value, out langItem))
+                    else
                     {
-                        foreach (var innerLangItem in langItem.Translations)
-                        {
-                            NLanguageResourcePoolItem resourceItem = innerLangItem.Value.FirstOrDefault();
+                        NLanguageResourcePoolLangItem langItem = null;
 
-                            if (retrieveOnlyCustomResources)
+                        if (innerCache.TryGetValue(langType.Value, out langItem))
+                        {
+                            foreach (var innerLangItem in langItem.Translations)
                             {
-                                if (resourceItem.IsCustomResource)
+                                NLanguageResourcePoolItem resourceItem = innerLangItem.Value.FirstOrDefault();
+
+                                if (retrieveOnlyCustomResources)
+                                {
+                                    if (resourceItem.IsCustomResource)
+                                    {
+                                        tempList.AddOrUpdate(resourceItem.Key, resourceItem.Key);
+                                    }
+                                }
+                                else
                                 {
                                     tempList.AddOrUpdate(resourceItem.Key, resourceItem.Key);
                                 }
-                            }
-                            else
-                            {
-                                tempList.AddOrUpdate(resourceItem.Key, resourceItem.Key);
                             }
                         }
                     }
@@ -219,13 +227,13 @@ namespace ZENMETRA.Common.Localization.ResourcePool
             if (langType == null)
                 langType = NLanguageResourceManager.GetLanguageContext().GetCurrentLanguage();
 
-            // The lookup runs before LoadAssembly, so on the first call for an assembly this
-            // request still sees the cache as it was before that assembly loaded.
-            List<NLanguageResourcePoolItem> resourceItems = InnerTranslate(key.ToString(), langType.Value);
-
             Assembly curAsm = resourceAssembly.Assigned() ? resourceAssembly : Assembly.GetExecutingAssembly();
 
             LoadAssembly(curAsm); //private methodlardan birisi çalıştığı için assembly bilgisi kesin geliyor
+
+            // The lookup runs after LoadAssembly, so the first call for an assembly already sees
+            // its texts.
+            List<NLanguageResourcePoolItem> resourceItems = InnerTranslate(key.ToString(), langType.Value);
 
             if (resourceItems != null && resourceItems.Count > 0)
             {
@@ -285,7 +293,8 @@ namespace ZENMETRA.Common.Localization.ResourcePool
                 {
                     cmd.Parameters.Add(new SqlParameter("@appType", _resourceProvider.GetAppType()));
                     cmd.Parameters.Add(new SqlParameter("@version", _resourceProvider.GetAppVersion()));
-                    cmd.Parameters.Add(new SqlParameter("@tenantId", _resourceProvider.GetTenantId()));
+                    // With no tenant, DBNull is sent: a null value would count as not supplied.
+                    cmd.Parameters.Add(new SqlParameter("@tenantId", (object)_resourceProvider.GetTenantId() ?? DBNull.Value));
 
                     var rdr = cmd.ExecuteReader();
 
@@ -320,12 +329,15 @@ namespace ZENMETRA.Common.Localization.ResourcePool
             if (_resourceProvider.GetConnectionString().NotAssigned())
                 throw new Exception("Connection string must be provided by ResourceProvider");
 
+            // An empty array removes nothing; its "IN ()" would be rejected by SQL Server.
+            if (customResourceIds.Length == 0)
+                return;
+
             using (SqlConnection conn = new SqlConnection(_resourceProvider.GetConnectionString()))
             {
                 conn.Open();
 
-                // Each id gets its own parameter name, such as "@id0,@id1" for two ids. An empty
-                // array gives "IN ()", which SQL Server rejects.
+                // Each id gets its own parameter name, such as "@id0,@id1" for two ids.
                 var ids = string.Join(",", customResourceIds.Select((id, index) => "@id" + index));
 
                 using (var cmd = new SqlCommand("DELETE from LANGRESOURCECUSTOMIZATION WHERE ID IN ("+ids+")", conn))
@@ -439,48 +451,51 @@ namespace ZENMETRA.Common.Localization.ResourcePool
 
             // An assembly that is already loaded is answered from its own language list; otherwise
             // the answer depends on whether the current cache bucket has that language at all.
-            if (assembly.Assigned() && _initializedAssemblyList.ContainsKey(assembly))
+            // Both are read under their locks, since other threads may be adding to them.
+            lock (_initializedAssemblyListLock)
             {
-                List<LanguageTypeEnum> availableLangs = _initializedAssemblyList[assembly];
+                if (assembly.Assigned() && _initializedAssemblyList.ContainsKey(assembly))
+                {
+                    List<LanguageTypeEnum> availableLangs = _initializedAssemblyList[assembly];
 
-                return availableLangs.Assigned() && availableLangs.Contains(langType);
+                    return availableLangs.Assigned() && availableLangs.Contains(langType);
+                }
             }
 
             string appVerTenKey = GetAppVerTenantKey();
             Dictionary<LanguageTypeEnum, NLanguageResourcePoolLangItem> innerCache = null;
 
-            if (_nativeResourceCache.TryGetValue(appVerTenKey, out innerCache))
+            lock (_nativeResourceCacheLock)
             {
-                if (innerCache.ContainsKey(langType))
-                    return true;
+                if (_nativeResourceCache.TryGetValue(appVerTenKey, out innerCache))
+                {
+                    if (innerCache.ContainsKey(langType))
+                        return true;
 
-                return false;
+                    return false;
+                }
+                else
+                    return false;
             }
-            else
-                return false;
         }
         #endregion
 
         #region internal methods
         private static void LoadAssembly(Assembly currAsm, string appType = null)
         {
-            // This is a double-checked lock. The first check runs without the lock so repeated
-            // calls stay cheap; the second check stops two threads loading the same assembly
-            // twice.
-            if (!_initializedAssemblyList.ContainsKey(currAsm))
+            // The check runs under the lock, since another thread may be adding to the list; it
+            // also stops two threads loading the same assembly twice.
+            lock (_initializedAssemblyListLock)
             {
-                lock (_initializedAssemblyListLock)
+                if (!_initializedAssemblyList.ContainsKey(currAsm))
                 {
-                    if (!_initializedAssemblyList.ContainsKey(currAsm))
-                    {
-                        List<LanguageTypeEnum> langs = null;
+                    List<LanguageTypeEnum> langs = null;
 
-                        LoadResourcesFromAssemblyInfo(currAsm, out langs, appType);
+                    LoadResourcesFromAssemblyInfo(currAsm, out langs, appType);
 
-                        // The assembly is recorded even when it has no resource attributes, in
-                        // which case langs stays null, so it is never scanned again.
-                        _initializedAssemblyList.Add(currAsm, langs);
-                    }
+                    // The assembly is recorded even when it has no resource attributes, in
+                    // which case langs stays null, so it is never scanned again.
+                    _initializedAssemblyList.Add(currAsm, langs);
                 }
             }
         }
@@ -500,22 +515,26 @@ namespace ZENMETRA.Common.Localization.ResourcePool
 
         private static List<NLanguageResourcePoolItem> InnerTranslate(string key, LanguageTypeEnum langType, bool getAllAppsResources = false)
         {
-            if (getAllAppsResources)
+            // Writers change the cache under its lock, so it is read under the lock too.
+            lock (_nativeResourceCacheLock)
             {
-                List<NLanguageResourcePoolItem> allResourceItem = new List<NLanguageResourcePoolItem>();
-
-                foreach (var appResource in _nativeResourceCache)
+                if (getAllAppsResources)
                 {
-                    allResourceItem.AddRange(GetResourcesOfThatKey(key, langType, appResource.Key));
+                    List<NLanguageResourcePoolItem> allResourceItem = new List<NLanguageResourcePoolItem>();
+
+                    foreach (var appResource in _nativeResourceCache)
+                    {
+                        allResourceItem.AddRange(GetResourcesOfThatKey(key, langType, appResource.Key));
+                    }
+
+                    return allResourceItem;
                 }
+                else
+                {
+                    string appVerTenKey = GetAppVerTenantKey();
 
-                return allResourceItem;
-            }
-            else
-            {
-                string appVerTenKey = GetAppVerTenantKey();
-
-                return GetResourcesOfThatKey(key, langType, appVerTenKey);
+                    return GetResourcesOfThatKey(key, langType, appVerTenKey);
+                }
             }
         }
 
@@ -537,10 +556,11 @@ namespace ZENMETRA.Common.Localization.ResourcePool
                         // returned, so a tenant override hides the native texts for that key.
                         List<NLanguageResourcePoolItem> customResourceItems = resourceItems.Where(t => t.IsCustomResource).ToList();
 
+                        // A copy, because the cached list may change once the lock is released.
                         if (customResourceItems.Count > 0)
                             return customResourceItems;
                         else
-                            return resourceItems;
+                            return resourceItems.ToList();
                     }
                 }
             }
@@ -601,9 +621,9 @@ namespace ZENMETRA.Common.Localization.ResourcePool
             {
                 foreach (Type resType in resourceAttrib.ResourceTypes)
                 {
-                    // availableLanguages is overwritten on each call, so for an assembly with
-                    // several resource enum types only the last type's languages are kept.
-                    BindTypeResxDataToCache(appType, assembly, resType, out availableLanguages);
+                    // The assembly's languages are those of all its resource enum types together.
+                    BindTypeResxDataToCache(appType, assembly, resType, out List<LanguageTypeEnum> typeLanguages);
+                    availableLanguages = (availableLanguages ?? new List<LanguageTypeEnum>()).Union(typeLanguages).ToList();
                 }
             }
         }

@@ -65,21 +65,21 @@ namespace ZENMETRA.Common.Types.Basic
         }
 
         /// <summary>
-        /// Compares the inner string with obj, so an NString argument never equals this one, while
-        /// a plain string with the same text does.
+        /// Compares the inner string with obj, or with obj's inner string when obj is an NString,
+        /// so both an NString and a plain string with the same text are equal to this one.
         /// </summary>
         public override bool Equals(object obj)
         {
-            return fInternalStr.Equals(obj);
+            return fInternalStr.Equals(obj is NString other ? other.InternalStr : obj);
         }
 
         /// <summary>
-        /// Passing an NString throws ArgumentException, because string.CompareTo accepts only
-        /// strings or null.
+        /// An NString is compared by its inner string; other objects that are not strings throw
+        /// ArgumentException, because string.CompareTo accepts only strings or null.
         /// </summary>
         public int CompareTo(object obj)
         {
-            return fInternalStr.CompareTo(obj);
+            return fInternalStr.CompareTo(obj is NString other ? other.InternalStr : obj);
         }
         
         /// <summary>

@@ -112,11 +112,12 @@ namespace ZENMETRA.Common.Types.Collections
         }
 
         /// <summary>
-        /// Always returns true and raises Removed, even when the item was absent.
+        /// Returns false and raises nothing when the item was absent.
         /// </summary>
         public virtual bool Remove(T item)
         {
-            fList.Remove(item);
+            if (!fList.Remove(item))
+                return false;
             if (CollectionModified != null)
                 CollectionModified(item, ModificationType.Removed);
             return true;

@@ -116,15 +116,15 @@ namespace ZENMETRA.Common.Types.Patterns
                     catch (Exception err)
                     {
                         // A thread abort from a cancellation marks the item cancelled, and the
-                        // abort is reset so the worker goes on with the queue; any other error is
-                        // only traced, so its task never completes.
+                        // abort is reset so the worker goes on with the queue; any other error
+                        // fails the item's task, so that its continuation sees the error.
                         if (err.ActualExceptionIs<ThreadAbortException>())
                         {
                             consumeItem.CompletionSource.SetCanceled();
                             Thread.ResetAbort();
                         }
                         else
-                            NTrace.Instance().Error(err, false);
+                            consumeItem.CompletionSource.SetException(err);
                     }
                 }
                 else consumeItem.CompletionSource.SetCanceled();
@@ -154,12 +154,11 @@ namespace ZENMETRA.Common.Types.Patterns
                 }
                 catch (Exception ex)
                 {
-                    // The abort goes on at once to ConsumeQueue, which marks the item cancelled;
-                    // Mono would raise it again only later on its own.
+                    // The error goes on to ConsumeQueue, which fails the item's task, and an abort at
+                    // once, which marks the item cancelled; Mono would raise it again only later.
                     if (!ex.ActualExceptionIs<ThreadAbortException>())
                         NTrace.Instance().Error(ex, false);
-                    else
-                        throw;
+                    throw;
                 }
                 finally
                 {

@@ -86,7 +86,7 @@ namespace ZENMETRA.Common.Types.Settings {
 
         [DataMember]
         [NSetting(NSettingType.Default, Category = "Genel", Description = "Gönderim Zaman Aşımı Süresi",
-            SerializeName = "ntrace.FluentDSettings.SendTimeout", DisplayName = "SendTimeout", DefaultValue = "00:00.01")]
+            SerializeName = "ntrace.FluentDSettings.SendTimeout", DisplayName = "SendTimeout", DefaultValue = "00:00:01")]
         [NSettingsCategoryResource("General")]
         [NSettingsDisplayNameResource("SendTimeout")]
         [NSettingsDescriptionResource("SendTimeoutDesc")]
@@ -103,7 +103,7 @@ namespace ZENMETRA.Common.Types.Settings {
 
         [DataMember]
         [NSetting(NSettingType.Default, Category = "Genel", Description = "Soket Bekleme Süresi",
-            SerializeName = "ntrace.FluentDSettings.LingerTime", DisplayName = "LingerTime", DefaultValue = "00:00.01")]
+            SerializeName = "ntrace.FluentDSettings.LingerTime", DisplayName = "LingerTime", DefaultValue = "00:00:01")]
         [NSettingsCategoryResource("General")]
         [NSettingsDisplayNameResource("LingerTime")]
         [NSettingsDescriptionResource("LingerTimeDesc")]

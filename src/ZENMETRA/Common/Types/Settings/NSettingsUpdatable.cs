@@ -57,13 +57,13 @@ namespace ZENMETRA.Common.Types.Settings
             {
                 var prop = MyType.GetProperty(propinfo.Name, BindingFlags.Public | BindingFlags.Instance);
                 if (prop.NotAssigned()) continue;
-                // A null property value throws here, because GetType is called on it.
+                // A null property value adds only its "#".
                 var val = prop.GetValue(settings);
 
-                if (typeof(INSettingsUpdatable).IsAssignableFrom(val.GetType()))
+                if (val is INSettingsUpdatable)
                     validationCode += ((INSettingsUpdatable)val).GetValidationCode();
                 else
-                    validationCode += val.ToString() + "#";
+                    validationCode += val + "#";
 
             }
             return validationCode;

@@ -627,8 +627,7 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
         {
             get
             {
-                // Verbose ignores the runtime condition and depends only on the configured level.
-                return tLevel >= NTraceLevel.Verbose;
+                return tLevel >= NTraceLevel.Verbose || GetConditionalTraceLevel() >= NTraceLevel.Verbose;
             }
         }
 
