@@ -639,9 +639,9 @@ namespace ZENMETRA.Common.Localization.ResourcePool
                 throw new ArgumentNullException(String.Format("Hata: {0} enum'ı için NLanguageResourceAttribute 'u kullanılarak bir adet resource dosyası tanımlanmalıdır.", enumType.ToString()));
             }
 
-            Type langType = ((NLanguageResourceAttribute)langResourceAttribute).Type;
+            Type resxType = ((NLanguageResourceAttribute)langResourceAttribute).Type;
 
-            Type assemblyType = assemblyInfo.GetType(langType.FullName);
+            Type assemblyType = assemblyInfo.GetType(resxType.FullName);
 
             ResourceManager resourceManager = new ResourceManager(assemblyType.FullName, assemblyType.Assembly);
 
@@ -650,23 +650,23 @@ namespace ZENMETRA.Common.Localization.ResourcePool
 
             availableLanguages = new List<LanguageTypeEnum>();
 
-            foreach (LanguageTypeEnum langType2 in langTypes)
+            foreach (LanguageTypeEnum langType in langTypes)
             {
-                var ci = langType2.ToCultureInfo();
+                var ci = langType.ToCultureInfo();
 
                 // createIfNotExists is true and tryParents is false, so a language counts only
                 // when its own culture has a resource set.
                 var resourceSet = resourceManager.GetResourceSet(ci, true, false);
 
                 if (resourceSet.Assigned())
-                    availableLanguages.Add(langType2);
+                    availableLanguages.Add(langType);
             }
 
             foreach (object enumValue in enumValues)
             {
-                foreach (LanguageTypeEnum langType2 in langTypes)
+                foreach (LanguageTypeEnum langType in langTypes)
                 {
-                    var ci = langType2.ToCultureInfo();
+                    var ci = langType.ToCultureInfo();
 
                     var resourceKey = enumValue.ToString();
 
@@ -678,7 +678,7 @@ namespace ZENMETRA.Common.Localization.ResourcePool
                     {
                         AppType = appType == null ? _resourceProvider.GetAppType() : appType,
                         Key = resourceKey,
-                        LangType = langType2,
+                        LangType = langType,
                         Translation = translated,
                         Version = _resourceProvider.GetAppVersion(),
                         SourceAssemblyFullName = assemblyInfo.FullName

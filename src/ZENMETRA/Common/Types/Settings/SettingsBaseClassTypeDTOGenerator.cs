@@ -204,9 +204,9 @@ namespace ZENMETRA.Common.Types.Settings
                .GetCustomAttributes<NSettingsDisplayNameResourceAttribute>(true)
                .FirstOrDefault();
             var key = resourceAttribute.Assigned() ? resourceAttribute.ResourceKey : pi.Name;
-            foreach (Localization.LanguageTypeEnum foo in Enum.GetValues(typeof(Localization.LanguageTypeEnum)))
-                if (Return.Where(a => a.LanguageType.Assigned() && a.LanguageType.Value.ToString() == foo.ToString()).Count() != 1)
-                    Return.Add(new NSettingsDisplayNameAttribute(foo, Localization.ResourcePool.NLanguageResourcePoolManager.TranslateFromResourcePool(pi.DeclaringType.Assembly, key, foo)));
+            foreach (Localization.LanguageTypeEnum language in Enum.GetValues(typeof(Localization.LanguageTypeEnum)))
+                if (Return.Where(a => a.LanguageType.Assigned() && a.LanguageType.Value.ToString() == language.ToString()).Count() != 1)
+                    Return.Add(new NSettingsDisplayNameAttribute(language, Localization.ResourcePool.NLanguageResourcePoolManager.TranslateFromResourcePool(pi.DeclaringType.Assembly, key, language)));
             return Return.ToArray();
         }
 
@@ -225,9 +225,9 @@ namespace ZENMETRA.Common.Types.Settings
                  .FirstOrDefault();
             if (resourceAttribute.Assigned())
             {
-                foreach (Localization.LanguageTypeEnum foo in Enum.GetValues(typeof(Localization.LanguageTypeEnum)))
-                    if (Return.Where(a => a.LanguageType.Assigned() && a.LanguageType.Value.ToString() == foo.ToString()).Count() != 1)
-                        Return.Add(new NSettingsCategoryAttribute(foo, Localization.ResourcePool.NLanguageResourcePoolManager.TranslateFromResourcePool(pi.DeclaringType.Assembly, resourceAttribute.ResourceKey, foo)));
+                foreach (Localization.LanguageTypeEnum language in Enum.GetValues(typeof(Localization.LanguageTypeEnum)))
+                    if (Return.Where(a => a.LanguageType.Assigned() && a.LanguageType.Value.ToString() == language.ToString()).Count() != 1)
+                        Return.Add(new NSettingsCategoryAttribute(language, Localization.ResourcePool.NLanguageResourcePoolManager.TranslateFromResourcePool(pi.DeclaringType.Assembly, resourceAttribute.ResourceKey, language)));
             }
             return Return.ToArray();
         }
@@ -244,9 +244,9 @@ namespace ZENMETRA.Common.Types.Settings
             // Without a resource attribute the key is the property name plus "Desc", for example
             // "Host" becomes "HostDesc".
             var key = resourceAttribute.Assigned() ? resourceAttribute.ResourceKey : pi.Name + "Desc";
-            foreach (Localization.LanguageTypeEnum foo in Enum.GetValues(typeof(Localization.LanguageTypeEnum)))
-                if (Return.Where(a => a.LanguageType.Assigned() && a.LanguageType.Value.ToString() == foo.ToString()).Count() != 1)
-                    Return.Add(new NSettingsDescriptionAttribute(foo, Localization.ResourcePool.NLanguageResourcePoolManager.TranslateFromResourcePool(pi.DeclaringType.Assembly, key, foo)));
+            foreach (Localization.LanguageTypeEnum language in Enum.GetValues(typeof(Localization.LanguageTypeEnum)))
+                if (Return.Where(a => a.LanguageType.Assigned() && a.LanguageType.Value.ToString() == language.ToString()).Count() != 1)
+                    Return.Add(new NSettingsDescriptionAttribute(language, Localization.ResourcePool.NLanguageResourcePoolManager.TranslateFromResourcePool(pi.DeclaringType.Assembly, key, language)));
             return Return.ToArray();
         }
 

@@ -35,13 +35,13 @@ namespace ZENMETRA.Common.Utils.Compressions
                 byte[] decompressedData = null;
                 // Decompressing data that is not in this format throws from the compression
                 // stream.
-                using (var decompStrenam = CreateCompressionStream(memStream, CompressionMode.Decompress))
+                using (var decompStream = CreateCompressionStream(memStream, CompressionMode.Decompress))
                 {
                     using (var resultStream = new MemoryStream())
                     {
                         // CopyTo reads until the compressed stream ends, so the output length need
                         // not be known beforehand.
-                        decompStrenam.CopyTo(resultStream);
+                        decompStream.CopyTo(resultStream);
                         decompressedData = resultStream.ToArray();
                     }
                 }

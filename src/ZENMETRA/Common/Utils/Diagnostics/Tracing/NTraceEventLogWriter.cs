@@ -50,14 +50,14 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
             };
             try
             {
-                var tmp = (TMsgPack)o;
+                var pack = (TMsgPack)o;
 
                 // With an exception, the text is the pack's message (only when it has already been
                 // evaluated) plus full exception details; otherwise the formatted text from the
                 // caller is used.
-                var newMessage = tmp.Ex.Assigned() ?
-                    (tmp.Message.Assigned() && tmp.Message.IsValueCreated.Assigned() && tmp.Message.Value.Assigned() ? tmp.Message + " > " : "")
-                        + NTraceUtils.GetExceptionMessageWithStackTrace(tmp.Ex)
+                var newMessage = pack.Ex.Assigned() ?
+                    (pack.Message.Assigned() && pack.Message.IsValueCreated.Assigned() && pack.Message.Value.Assigned() ? pack.Message + " > " : "")
+                        + NTraceUtils.GetExceptionMessageWithStackTrace(pack.Ex)
                     : message;
 
                 // For example, 32 KB gives a cap of 32768 characters.
@@ -66,15 +66,15 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
                     if (newMessage.Length > msgLengthMax)
                         newMessage = newMessage.Substring(0, msgLengthMax);
 
-                    _EventLog.WriteEntry(newMessage, tmp.GetEventLogEntryType());
+                    _EventLog.WriteEntry(newMessage, pack.GetEventLogEntryType());
             }
-            catch (Win32Exception ex0)
+            catch (Win32Exception ex)
             {
-                exceptionAction(ex0);
+                exceptionAction(ex);
             }
-            catch (ArgumentException ex2)
+            catch (ArgumentException ex)
             {
-                exceptionAction(ex2);
+                exceptionAction(ex);
             }
         }
 

@@ -279,7 +279,7 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
 
             if(TraceSettings.EnableFluentDLog)
             {
-                var _options = new FluentdOptions()
+                var options = new FluentdOptions()
                 {
                     Host = TraceSettings.FluentDSettings.Host,
                     LingerEnabled = TraceSettings.FluentDSettings.LingerEnabled,
@@ -292,7 +292,7 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
                     Tag = TraceSettings.FluentDSettings.Tag
                    
                 };
-                Trace.Listeners.Add(new NTraceFluentDLogWriter<TMsgPack>(_options,
+                Trace.Listeners.Add(new NTraceFluentDLogWriter<TMsgPack>(options,
                       NTraceFluentDLogWriter<TMsgPack>.GetFluentLogLevelSwitch(TraceSettings.TraceLevel),TraceSettings.EventLogSourceName));
                 
 
