@@ -142,9 +142,7 @@ namespace ZENMETRA.Common.Localization.ResourcePool
 
             LoadAssembly(key.GetType().Assembly);
 
-            List<NLanguageResourcePoolItem> resourceItems = InnerTranslate(key.ToString(), langType.Value, true);
-
-            return resourceItems;
+            return InnerTranslate(key.ToString(), langType.Value, true);
         }
 
         /// <summary>
@@ -233,7 +231,7 @@ namespace ZENMETRA.Common.Localization.ResourcePool
 
             // The lookup runs after LoadAssembly, so the first call for an assembly already sees
             // its texts.
-            List<NLanguageResourcePoolItem> resourceItems = InnerTranslate(key.ToString(), langType.Value);
+            List<NLanguageResourcePoolItem> resourceItems = InnerTranslate(key, langType.Value);
 
             if (resourceItems != null && resourceItems.Count > 0)
             {
@@ -253,9 +251,7 @@ namespace ZENMETRA.Common.Localization.ResourcePool
             
             // "[?]" marks a key that has no entry for the current app, version, tenant and
             // language.
-            string translatedValue = "[?]";
-                
-            return translatedValue;
+            return "[?]";
         }
 
         /// <summary>

@@ -19,8 +19,6 @@ namespace ZENMETRA.Common.Types.Settings
         public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value,
             Attribute[] attributes)
         {
-            var langType = Thread.CurrentThread.CurrentUICulture.CultureInfoToLanguageTypeEnum();
-
             var propertyDescriptorCollection =
                 base.GetProperties(context, value, attributes);
 
@@ -81,9 +79,7 @@ namespace ZENMETRA.Common.Types.Settings
         public static string TranslateResourceKey(string resourceKey, Assembly resourceAssembly)
         {
             var langType = Thread.CurrentThread.CurrentUICulture.CultureInfoToLanguageTypeEnum();
-            var value = Localization.ResourcePool.NLanguageResourcePoolManager.TranslateFromResourcePool(resourceAssembly, resourceKey, langType);
-
-            return value;
+            return Localization.ResourcePool.NLanguageResourcePoolManager.TranslateFromResourcePool(resourceAssembly, resourceKey, langType);
         }
     }
 }

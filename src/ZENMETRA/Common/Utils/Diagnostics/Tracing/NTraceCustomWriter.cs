@@ -49,11 +49,10 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
             // TMsgPack, are silently ignored, and a null argument throws here.
             if (o.GetType() != typeof(TMsgPack))
                 return;
-            var tmp = (TMsgPack)o;
 
             // Base WriteLine is passed so the helper writes text straight to the underlying writer
             // instead of looping back into these overrides.
-            NTraceUtils.NTraceWriteLine<TMsgPack>(base.WriteLine, base.WriteLine, tmp);
+            NTraceUtils.NTraceWriteLine<TMsgPack>(base.WriteLine, base.WriteLine, (TMsgPack)o);
         }
 
 

@@ -110,9 +110,7 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
             if (o.GetType() != typeof(TMsgPack))
                 return;
 
-            var tmp = (TMsgPack)o;
-
-            NTraceUtils.NTraceWriteLine<TMsgPack>(WriteLineMsgPack, tmp);
+            NTraceUtils.NTraceWriteLine<TMsgPack>(WriteLineMsgPack, (TMsgPack)o);
 
         }
     }

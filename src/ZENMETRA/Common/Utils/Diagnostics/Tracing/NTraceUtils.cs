@@ -27,7 +27,6 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
         /// </summary>
         public static void NTraceWriteLine<TMsgPack>(BaseWriteLineCtg writelineCtgDlg, BaseWriteLine writelineDlg, TMsgPack content) where TMsgPack : NTraceMsgPack
         {
-            TMsgPack tmpMsgPack = (TMsgPack)content;
             string ctg = content.GetCategoryString();
             if (ctg.Assigned())
             {
@@ -38,15 +37,15 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
                 writelineDlg(content.ToString());
             }
 
-            if (tmpMsgPack.Ex.Assigned())
+            if (content.Ex.Assigned())
             {
                 if (ctg.Assigned())
                 {
-                    writelineCtgDlg(GetBaseExceptionMessage(tmpMsgPack.Ex), ctg);
+                    writelineCtgDlg(GetBaseExceptionMessage(content.Ex), ctg);
                 }
                 else
                 {
-                    writelineDlg(GetBaseExceptionMessage(tmpMsgPack.Ex));
+                    writelineDlg(GetBaseExceptionMessage(content.Ex));
                 }
             }
         }
@@ -57,10 +56,7 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
         /// </summary>
         public static void NTraceWriteLine<TMsgPack>(BaseWriteLineMsgPack writelineDlg, TMsgPack content) where TMsgPack : NTraceMsgPack
         {
-            TMsgPack tmpMsgPack = (TMsgPack)content;
-            string ctg = content.GetCategoryString();
-
-            writelineDlg(content.ToString(), tmpMsgPack);
+            writelineDlg(content.ToString(), content);
         }
 
         /// <summary>
@@ -217,7 +213,7 @@ namespace ZENMETRA.Common.Utils.Diagnostics.Tracing
             {
                 // The level may be stored as a number or, when that fails to parse, as an enum
                 // name.
-                tLevel = (NTraceLevel)NAppSettings.ReadSetting<int>("ntrace.level", 2);
+                tLevel = (NTraceLevel)NAppSettings.ReadSetting<int>("ntrace.level", (int)NTraceLevel.Error);
             }
             catch (Exception)
             {
